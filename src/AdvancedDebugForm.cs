@@ -1177,7 +1177,10 @@ namespace CPSim
 
 		private void RemoveVariableAction(object sender, EventArgs e)
 		{
-
+			if (varViewGridView.CurrentRow != null)
+			{
+				dispVarList.Remove(varViewGridView.CurrentRow.DataBoundItem as Variable);
+			}
 		}
 
 		private void bSaveMemory_Click(object sender, EventArgs e)

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 namespace CPSim
 {
-    public delegate void ItemChangedEventHandler(object sender, ItemChangedEventArgs e);
     public delegate void ConnectedEvent();
     public delegate void DisconnectedEvent();
     /// <summary>

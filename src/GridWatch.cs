@@ -67,7 +67,9 @@ namespace CPSim
             style = (System.Drawing.FontStyle)ConfigManager.DefaultUsr.ReadConfigInt("CPSim.SubMemberFont.Style", 2);
             SubMemberFont = new System.Drawing.Font(name, size, style);
 
-            SubMemberPadding = new System.Windows.Forms.Padding(4);
+            // Left only: under Mono a top and bottom padding leaves the row too low for the text,
+            // which is then not drawn at all.
+            SubMemberPadding = new System.Windows.Forms.Padding(4, 0, 0, 0);
         }
 
         /// <summary>
@@ -442,6 +444,9 @@ namespace CPSim
 
         private void dataGridView1_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // Same as the "create member list" menu item, for a variable with members.
+            if (e.RowIndex >= 0 && listvars[e.RowIndex].SubMembers != null && GridWatchRequested != null)
+                GridWatchRequested.Invoke(listvars[e.RowIndex]);
         }
 
         private void dataGridView1_DataSourceChanged(object sender, EventArgs e)

@@ -15,7 +15,7 @@ namespace CPSim
         /// when parsing or the target call throws; nothing is written in those cases unless the
         /// target call itself had partly run.
         /// </summary>
-        public static bool SetData(CPDev.Public.ICPSim_Target vmtarget, Variable v)
+        public static bool SetData(this CPDev.Public.ICPSim_Target vmtarget, Variable v)
         {
             try
             {
@@ -62,10 +62,9 @@ namespace CPSim
                         vmtarget.SetDataLWord(v.Address, UInt64.Parse(v.Value));
                         break;
                     case CPTypes.date_type:
-                        // The parsed 64-bit value is cast to 32 bits before being widened again,
-                        // so only the low 32 bits reach memory; GetData reads all 64 bits back as
-                        // Int64.
-                        vmtarget.SetDataLWord(v.Address, (UInt32)Int64.Parse(v.Value));
+                        // Negative values are stored in two's complement over all 64 bits;
+                        // GetData reads them back as Int64.
+                        vmtarget.SetDataLWord(v.Address, (UInt64)Int64.Parse(v.Value));
                         break;
 
                     case CPTypes.real_type:
@@ -98,7 +97,7 @@ namespace CPSim
         /// so signed types come back negative. Returns false on an unhandled type or any exception,
         /// leaving v.Value unchanged.
         /// </summary>
-        public static bool GetData(CPDev.Public.ICPSim_Target vmtarget, Variable v)
+        public static bool GetData(this CPDev.Public.ICPSim_Target vmtarget, Variable v)
         {
             // A fresh NumberFormatInfo uses invariant-style symbols, so REAL values print with "."
             // as well; NumberDecimalDigits only affects formats such as "N", not plain ToString.
@@ -170,7 +169,7 @@ namespace CPSim
         /// Same reading rules for the ProcDCP variable, whose type is held as text and parsed by
         /// CPType.Parse.
         /// </summary>
-        public static bool GetData(CPDev.Public.ICPSim_Target vmtarget, ProcDCP.Variable v)
+        public static bool GetData(this CPDev.Public.ICPSim_Target vmtarget, ProcDCP.Variable v)
         {
             System.Globalization.NumberFormatInfo nfi = new System.Globalization.NumberFormatInfo();
             nfi.NumberDecimalDigits = 6;

@@ -811,8 +811,8 @@ namespace CPSim
         {
             get
             {
-                // Plain difference of the bounds: [0..9] gives 9.
-                return UpBound - LoBound;
+                // Number of elements: [0..9] gives 10.
+                return UpBound - LoBound + 1;
             }
         }
     }

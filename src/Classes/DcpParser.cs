@@ -85,7 +85,7 @@ namespace CPSim.Classes
                                         break;
                                 }
 
-                                // Get the dimensions of the array
+                                // Get the dimensions of the array and its element count
                                 XmlNodeList levels = arrayNode.SelectNodes("DIMENSIONS/LEVEL");
                                 foreach (XmlNode item in levels)
                                 {
@@ -95,6 +95,7 @@ namespace CPSim.Classes
                                     ArrayDimensions dim = new ArrayDimensions { LoBound = lowBound, UpBound = upBound };
 
                                     (newVariable as VariableArray).Dimensions.Add(dim);
+                                    newVariable.ArraySize = Math.Max(newVariable.ArraySize, 1) * dim.Size;
                                 }
 
                                 break;

@@ -242,7 +242,9 @@ namespace CPSim.Forms {
         /// </summary>
         private void TrendWindow_SizeChanged(object sender, EventArgs e) {
             // The picture box fills the form, so the trend frame follows the client size to keep
-            // pixel-to-value mapping correct.
+            // pixel-to-value mapping correct. Autoscaling in InitializeComponent resizes before the
+            // trend is set.
+            if (trend == null) return;
             trend.setFrame(0, 0, ClientSize.Width, ClientSize.Height);
             pictureBox1.Refresh();
         }

@@ -147,8 +147,8 @@ namespace CPSim.Trends
             yw2 = yz1 + extFrameHeight - 20;
             // Pixels per data unit. An 800x300 frame with an x range of 0-200 gives (745-40)/200 =
             // 3.525 px per unit.
-            this.factorX = (xw2 - xw1) / (xmax - xmin);
-            this.factorY = (yw2 - yw1) / (ymax - ymin);
+            this.factorX = (xw2 - xw1) / (currentXmax - currentXmin);
+            this.factorY = (yw2 - yw1) / (currentYmax - currentYmin);
         }
 
         public override void setAxis(int nX, int nY)
@@ -245,6 +245,8 @@ namespace CPSim.Trends
 
             rIndx = wIndx;
 
+            // Channels[0] is the window's "Time" channel, so series j takes Channels[j + 1]. Ages
+            // are drawn leftward from currentXmin at xw2, like the labels.
             // n samples give n-1 segments. The walk goes from newest to oldest, wrapping from slot
             // 0 to bufSize-1.
             for (int i = 0; i < (dataCount - 1); i++)
@@ -266,7 +268,7 @@ namespace CPSim.Trends
                 {
                     for (int j = 0; j < chCount; j++)
                     {
-                        if (Channels[j].Active)
+                        if (Channels[j + 1].Active)
                         {
                             float y1 = dataY[j, rIndx];
                             float y2 = (dataY[j, rPrev] - dataY[j, rIndx]) * (this.currentXmax - x1) / (x2 - x1) + dataY[j, rIndx]; // y2 on currentXmax
@@ -288,8 +290,8 @@ namespace CPSim.Trends
                             else if (y2 < this.currentYmin) xx2 = x1 + (x2 - x1) * (this.currentYmin - y1) / (y2 - y1);
                             else xx2 = this.currentXmax;
 
-                            DrawTrendLine(e.Graphics, dataPen[j], Channels[j].LineStyle, Channels[j].LineThickness,
-                                            xw2 - xx1 * factorX, yw2 - (y1 - this.currentYmin) * factorY, xw2 - xx2 * factorX, yw2 - (y2 - this.currentYmin) * factorY);
+                            DrawTrendLine(e.Graphics, dataPen[j], Channels[j + 1].LineStyle, Channels[j + 1].LineThickness,
+                                            xw2 - (xx1 - this.currentXmin) * factorX, yw2 - (y1 - this.currentYmin) * factorY, xw2 - (xx2 - this.currentXmin) * factorX, yw2 - (y2 - this.currentYmin) * factorY);
                         }
                     }
                 }
@@ -298,7 +300,7 @@ namespace CPSim.Trends
                     // Middle case - the line can lie entirely in and out of the graph limits
                     for (int j = 0; j < chCount; j++)
                     {
-                        if (Channels[j].Active)
+                        if (Channels[j + 1].Active)
                         {
                             float y1 = dataY[j, rIndx];
                             float y2 = dataY[j, rPrev];
@@ -318,8 +320,8 @@ namespace CPSim.Trends
                             else if (y2 < this.currentYmin) { xx2 = x1 + (x2 - x1) * (this.currentYmin - y1) / (y2 - y1); yy2 = 0; }
                             else { xx2 = x2; yy2 = (y2 - this.currentYmin) * factorY; }
 
-                            DrawTrendLine(e.Graphics, dataPen[j], Channels[j].LineStyle, Channels[j].LineThickness,
-                                            xw2 - xx1 * factorX, yw2 - yy1, xw2 - xx2 * factorX, yw2 - yy2);
+                            DrawTrendLine(e.Graphics, dataPen[j], Channels[j + 1].LineStyle, Channels[j + 1].LineThickness,
+                                            xw2 - (xx1 - this.currentXmin) * factorX, yw2 - yy1, xw2 - (xx2 - this.currentXmin) * factorX, yw2 - yy2);
 
                         }
                     }

@@ -1,7 +1,6 @@
 using System.Drawing;
 
 using CPDev.Public;
-using Public.Common;
 
 
 namespace CPSim.Trends

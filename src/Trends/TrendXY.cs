@@ -136,8 +136,8 @@ namespace CPSim.Trends
             // setFrame has to run after setMinMax. Equal limits would divide by zero. With the
             // default 420x400 frame and an X range of 0 to 200, the factor is (405-40)/200, about
             // 1.83 pixels per unit.
-            factorX = (float)(xw2 - xw1) / (xmax - xmin);
-            factorY = (float)(yw2 - yw1) / (ymax - ymin);
+            factorX = (float)(xw2 - xw1) / (currentXmax - currentXmin);
+            factorY = (float)(yw2 - yw1) / (currentYmax - currentYmin);
         }
 
         public override void setAxis(int nX, int nY)

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace CPSim.Tests
+{
+    /// <summary>
+    /// Form1 is a single running instance (Form1.CPSimForm), so its tests do not run in parallel.
+    /// </summary>
+    [CollectionDefinition("Form1", DisableParallelization = true)]
+    public class Form1Collection { }
+
+    [Collection("Form1")]
+    public class MainWindowTests
+    {
+        static string Data(string file)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", file);
+        }
+
+        [Fact]
+        public void OpeningProjectFillsTreeAndFindsVariables()
+        {
+            using (Form1 form = new Form1())
+            {
+                Assert.True(form.OpenProject(Data("demo.xcp")));
+                TreeNode s = form.treeView1.Nodes.Cast<TreeNode>().Single(n => ((Variable)n.Tag).Name == "s");
+                Assert.Equal(0x18u + 2, ((Variable)s.Nodes[1].Tag).Address);
+
+                Assert.Equal(2u, form.GetVariable("in12").Address);
+                Assert.Equal("w", form.GetVariable(0x0Au).Name);
+                Variable e = form.GetVariable("m[2,3]");
+                Assert.Equal(0x3Au, e.Address);
+                Assert.True(e.Type == ProcDCP.CPType.Parse("INT"));
+                Assert.Same(e, form.GetVariable("m[2,3]"));
+                Assert.Null(form.GetVariable("nothing"));
+                Assert.Equal(new[] { "in12", "in2" }, form.GetVariables("IN?*").Select(v => v.Name).OrderBy(n => n));
+            }
+        }
+
+        [Fact]
+        public void MissingProjectReportsErrorAndStartsNothing()
+        {
+            using (Form1 form = new Form1())
+            {
+                Assert.False(form.OpenProject(Data("missing.xcp")));
+                form.StartSimulation();
+                Assert.StartsWith(CPSimStrings.strErrorLoadingFile, form.statusLabel.Text);
+                Assert.Empty(form.treeView1.Nodes);
+                Assert.False(form.TargetRunning());
+            }
+        }
+    }
+}

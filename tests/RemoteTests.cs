@@ -1,0 +1,33 @@
+using System;
+using System.IO;
+using CPDev.ConfigManager;
+using CPDev.Public;
+using Xunit;
+
+namespace CPSim.Tests
+{
+    [Collection("Form1")]
+    public class RemoteTests
+    {
+        [Fact]
+        public void RegisteredServerAnswersReadAndWrite()
+        {
+            using (Form1 form = new Form1())
+            {
+                Assert.True(form.OpenProject(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "demo.xcp")));
+                form.StartSimulation();
+                // A port already in use is reported here instead of "Running".
+                Assert.Equal("Running", form.statusLabel.Text);
+                string url = string.Format("tcp://localhost:{0}/{1}", ConfigManager.DefaultUsr.ReadConfigInt("CPSim.Remote.Port", 8090),
+                    ConfigManager.DefaultUsr.ReadConfigString("CPSim.Remote.Name", "CPSimTarget"));
+                ICPSim_Target client = (ICPSim_Target)Activator.GetObject(typeof(ICPSim_Target), url);
+
+                client.SetDataWord(0x0A, 1234);
+                Assert.Equal(1234, form.VMCurrentTarget.GetDataWord(0x0A));
+                form.VMCurrentTarget.SetDataWord(0x0A, 4321);
+                Assert.Equal(4321, client.GetDataWord(0x0A));
+                form.StopSimulation();
+            }
+        }
+    }
+}
