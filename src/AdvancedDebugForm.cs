@@ -502,7 +502,7 @@ namespace CPSim
 			const string startText =
 "{\\rtf1\\ansi\\ansicpg1250\\deff0\\deflang1045{\\fonttbl{\\f0\\fnil\\fcharset238{\\*\\fname Courier New;}Courier New CE;}}" +
 "\r\n" +
-"{\\colortbl \\red0\\green0\\blue0;\\red0\\green0\\blue255;\\red128\\green128\\blue0;\\red0\\green128\\blue128;\\red192\\green0\\blue0;\\red192\\green192\\blue192;\\red0\\green255\\blue0;                    " +
+"{\\colortbl \\red0\\green0\\blue0;\\red0\\green0\\blue255;\\red128\\green128\\blue0;\\red0\\green128\\blue128;\\red192\\green0\\blue0;\\red192\\green192\\blue192;\\red0\\green255\\blue0;" +
 "\r\n" +
 "\\red0\\green128\\blue0;\\red0\\green177\\blue177;\\red128\\green2\\blue128;}" +
 "\r\n" +

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Runtime.Remoting;
@@ -67,6 +68,7 @@ namespace CPSim
                 doc.Load(dcp);
                 XmlElement taskNode = doc.SelectSingleNode("/" + ConfigManager.ROM.gCPDevRootConst + "/TARGET/TASKS/TASK") as XmlElement;
                 task = new VMTask(taskNode == null ? "" : taskNode.GetAttribute("PName"), 0);
+                task.CycleTime = taskNode == null ? 0 : Convert.ToUInt32(taskNode.GetAttribute("Cycle"));
                 VariableCollection vars = new VariableCollection();
                 foreach (Variable v in DcpParser.GetVariables(dcp))
                 {
@@ -202,6 +204,8 @@ namespace CPSim
             VMCurrentTarget.Pause(pause);
             paused = pause;
             pauseToolStripMenuItem.Checked = pause;
+            if (debugForm != null)
+                debugForm.PauseToggled(pause);
         }
 
         public void StopSimulation()
@@ -265,8 +269,6 @@ namespace CPSim
         private void pauseToolStripMenuItem_Click(object sender, EventArgs e)
         {
             PauseSimulation(!paused);
-            if (debugForm != null)
-                debugForm.PauseToggled(paused);
         }
 
         private void stopToolStripMenuItem_Click(object sender, EventArgs e)
@@ -305,11 +307,19 @@ namespace CPSim
             {
                 return null;
             }
+            Track(v);
+            return v;
+        }
+
+        /// <summary>
+        /// Gives a variable made outside the project the task and refreshes it with the others.
+        /// </summary>
+        private void Track(Variable v)
+        {
             v.Task = task;
             Variables.Add(v);
             if (engine != null)
-                engine.CurrentData[name] = v;
-            return v;
+                engine.CurrentData[v.Name] = v;
         }
 
         public IEnumerable<Variable> GetVariables(string pattern)
@@ -352,6 +362,11 @@ namespace CPSim
                     foreach (Variable m in v.SubMembers)
                         members.listvars.Add(m);
                 ShowWatchList(members);
+            };
+            gw.listvars.ListChanged += (s, e) =>
+            {
+                if (e.ListChangedType == ListChangedType.ItemAdded && gw.listvars[e.NewIndex].Task == null && Variables != null)
+                    Track(gw.listvars[e.NewIndex]);
             };
             gw.FormClosed += (s, e) => watchLists.Remove(gw);
             watchLists.Add(gw);

@@ -15,7 +15,11 @@ namespace CPSim
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
             Form1 form = new Form1();
-            if (args.Length > 0 && form.OpenProject(args[0]))
+            string project = args.Length > 0 ? System.IO.Path.GetFullPath(args[0]) : null;
+            // Relative paths in a project, such as its VM specification, are taken from the
+            // program's folder.
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            if (project != null && form.OpenProject(project))
             {
                 form.StartSimulation();
             }

@@ -13,7 +13,6 @@ namespace CPSim.Tests
     /// The advanced debugger opened from the main window's Windows menu on the demo project, as a
     /// user opens it.
     /// </summary>
-    [Collection("Form1")]
     public class DebuggerTests
     {
         static Form1 OpenDebugger(out VMASMEditor editor)

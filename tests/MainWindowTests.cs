@@ -4,15 +4,11 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
+// Windows, the current target and Form1.CPSimForm are shared, so no two tests run at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CPSim.Tests
 {
-    /// <summary>
-    /// Form1 is a single running instance (Form1.CPSimForm), so its tests do not run in parallel.
-    /// </summary>
-    [CollectionDefinition("Form1", DisableParallelization = true)]
-    public class Form1Collection { }
-
-    [Collection("Form1")]
     public class MainWindowTests
     {
         static string Data(string file)

@@ -6,7 +6,6 @@ using Xunit;
 
 namespace CPSim.Tests
 {
-    [Collection("Form1")]
     public class RemoteTests
     {
         [Fact]

@@ -12,6 +12,7 @@ using Xunit;
 
 namespace CPSim.Tests
 {
+    // Runs alone with the other tests that set GlobalDataSources.CurrentTarget.
     public class TargetTests
     {
         private static readonly VMTask Task = new VMTask("MAIN_TASK", 1);

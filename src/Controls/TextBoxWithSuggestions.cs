@@ -352,6 +352,9 @@ namespace CPSim.Controls {
                             // parent gives at most 100.
                             height += SystemInformation.HorizontalScrollBarHeight;
                         }
+                        // Make room for the list box border; under Mono a list box too low
+                        // for one whole item throws when that item is selected.
+                        height += 2 * SystemInformation.Border3DSize.Height;
                         // Decide the popup height, considering the current
                         // position.
                         _listBox.Height = (int)Math.Min(

@@ -33,6 +33,7 @@ namespace CPSim.Forms {
             this.zoomToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.x1ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.x2ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.restoreZoomToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
             this.propertiesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.timerMouseDown = new System.Windows.Forms.Timer(this.components);
@@ -92,7 +93,8 @@ namespace CPSim.Forms {
             // 
             this.zoomToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.x1ToolStripMenuItem,
-            this.x2ToolStripMenuItem});
+            this.x2ToolStripMenuItem,
+            this.restoreZoomToolStripMenuItem});
             this.zoomToolStripMenuItem.Name = "zoomToolStripMenuItem";
             this.zoomToolStripMenuItem.Size = new System.Drawing.Size(146, 22);
             this.zoomToolStripMenuItem.Text = "Zoom";
@@ -112,6 +114,13 @@ namespace CPSim.Forms {
             this.x2ToolStripMenuItem.Tag = "-1";
             this.x2ToolStripMenuItem.Text = "Zoom out";
             this.x2ToolStripMenuItem.Click += new System.EventHandler(this.x2ToolStripMenuItem_Click);
+            // 
+            // restoreZoomToolStripMenuItem
+            // 
+            this.restoreZoomToolStripMenuItem.Name = "restoreZoomToolStripMenuItem";
+            this.restoreZoomToolStripMenuItem.Size = new System.Drawing.Size(127, 22);
+            this.restoreZoomToolStripMenuItem.Text = "Restore";
+            this.restoreZoomToolStripMenuItem.Click += new System.EventHandler(this.restoreZoomToolStripMenuItem_Click);
             // 
             // toolStripMenuItem1
             // 
@@ -160,6 +169,7 @@ namespace CPSim.Forms {
         private ToolStripMenuItem zoomToolStripMenuItem;
         private ToolStripMenuItem x1ToolStripMenuItem;
         private ToolStripMenuItem x2ToolStripMenuItem;
+        private ToolStripMenuItem restoreZoomToolStripMenuItem;
         private ToolStripMenuItem toCurrentValueToolStripMenuItem;
         private ToolStripMenuItem centerMousePointerToolStripMenuItem;
         private System.Windows.Forms.Timer timerMouseDown;

@@ -41,7 +41,7 @@ namespace CPSim
 			this.lbCode.ItemHeight = 16;
 			this.lbCode.Location = new System.Drawing.Point(0, 0);
 			this.lbCode.Name = "lbCode";
-			this.lbCode.Size = new System.Drawing.Size(560, 400);
+			this.lbCode.Size = new System.Drawing.Size(380, 360);
 			this.lbCode.TabIndex = 0;
 			this.lbCode.DrawItem += new System.Windows.Forms.DrawItemEventHandler(this.lbCode_DrawItem);
 			this.lbCode.DoubleClick += new System.EventHandler(this.lbCode_DoubleClick);
@@ -50,10 +50,11 @@ namespace CPSim
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.ClientSize = new System.Drawing.Size(560, 400);
+			this.ClientSize = new System.Drawing.Size(380, 360);
 			this.Controls.Add(this.lbCode);
 			this.KeyPreview = true;
 			this.Name = "VMASMEditor";
+			this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			this.Text = "Code";

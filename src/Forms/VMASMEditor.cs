@@ -26,6 +26,8 @@ namespace CPSim
 		public VMASMEditor(AdvancedDebugForm debugForm)
 		{
 			InitializeComponent();
+			// Opens beside the debugger window.
+			Location = new Point(debugForm.Right, debugForm.Top);
 			KeyDown += new KeyEventHandler(debugForm.AdvancedDebugForm_KeyDown);
 		}
 
@@ -109,7 +111,7 @@ namespace CPSim
 				e.Graphics.FillEllipse(Brushes.Red, e.Bounds.Left + 2, e.Bounds.Top + 2, e.Bounds.Height - 4, e.Bounds.Height - 4);
 			}
 			Rectangle textBounds = new Rectangle(e.Bounds.Left + 16, e.Bounds.Top, e.Bounds.Width - 16, e.Bounds.Height);
-			TextRenderer.DrawText(e.Graphics, line.LineText, lbCode.Font, textBounds, fore, TextFormatFlags.Left | TextFormatFlags.NoPrefix | TextFormatFlags.ExpandTabs);
+			TextRenderer.DrawText(e.Graphics, line.LineText, lbCode.Font, textBounds, fore, TextFormatFlags.Left | TextFormatFlags.SingleLine | TextFormatFlags.NoPrefix | TextFormatFlags.ExpandTabs);
 		}
 	}
 }
