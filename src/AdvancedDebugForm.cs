@@ -1025,6 +1025,7 @@ namespace CPSim
 			debugInfoUtils.LoadCodeChunks(listCodeChunks);
 
 			currentTask = new VMTask(taskName, toolStripComboBoxTasks.SelectedIndex);
+			currentTask.CycleTime = Convert.ToUInt32(nodeTask.GetAttribute("Cycle"));
 			if (taskStateWindow != null)
 			{
 				taskStateWindow.mTask = currentTask;

@@ -68,7 +68,6 @@ namespace CPSim
                 doc.Load(dcp);
                 XmlElement taskNode = doc.SelectSingleNode("/" + ConfigManager.ROM.gCPDevRootConst + "/TARGET/TASKS/TASK") as XmlElement;
                 task = new VMTask(taskNode == null ? "" : taskNode.GetAttribute("PName"), 0);
-                task.CycleTime = taskNode == null ? 0 : Convert.ToUInt32(taskNode.GetAttribute("Cycle"));
                 VariableCollection vars = new VariableCollection();
                 foreach (Variable v in DcpParser.GetVariables(dcp))
                 {
