@@ -77,7 +77,7 @@ namespace CPSim
                 projectPath = path;
                 dcpPath = dcp;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 ReportMessage(new MessageNotifier(MessageNotifier.mnType.ERROR, string.Format("{0}: {1}", CPSimStrings.strErrorLoadingFile, path)));
                 return false;

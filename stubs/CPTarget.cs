@@ -35,7 +35,6 @@ namespace CPSimulation
         private ushort debugMode;
         private List<uint> breakpoints = new List<uint>();
         private ushort xpNumber;
-        private GetVariableAtAddress variableLookup;
 
         public event BreakpointEvent OnBreakpoint;
         public event CodeErrorEvent OnCodeError;
@@ -347,7 +346,6 @@ namespace CPSimulation
 
         public void ProvideVariableLookup(GetVariableAtAddress lookupFunc)
         {
-            variableLookup = lookupFunc;
         }
 
         /// <summary>

@@ -6,17 +6,6 @@ namespace CPSim.Forms {
     using CPSim.Trends;
 
     partial class TrendProperties {
-        /// <summary>
-        /// Clean up any resources being used.
-        /// </summary>
-        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
-        protected override void Dispose(bool disposing) {
-            if (disposing && (components != null)) {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         #region Windows Form Designer generated code
 
         /// <summary>
@@ -202,7 +191,6 @@ namespace CPSim.Forms {
         }
 
         #endregion
-        private System.ComponentModel.IContainer components = null;
         private DataGridView dataGridViewChannels;
         private DataGridViewTextBoxColumn colName;
         private DataGridViewComboBoxColumn colVariable;

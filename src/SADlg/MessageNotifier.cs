@@ -5,7 +5,7 @@ namespace CPDev.SADlg
     /// </summary>
     public class MessageNotifier
     {
-        public enum mnType { INFO, WARNING, ERROR }
+        public enum mnType { ERROR }
 
         public mnType Type;
         public string Text;

@@ -23,11 +23,8 @@ namespace CPDev.STComp05
             INTERNAL
         }
 
-        public SourceType Type;
-
         public SrcCodeInfo(SourceType type)
         {
-            Type = type;
         }
     }
 
@@ -307,18 +304,14 @@ namespace CPDev.STComp05
 
         /// <summary>
         /// Real or integer literal with an optional sign, '_' between digits, a '.' fraction and
-        /// an exponent. A failure is added to errors unless that is null.
+        /// an exponent. errors is not used.
         /// </summary>
         public static bool ParseFloat(string text, out double value, List<string> errors)
         {
             value = 0;
             string s = (text ?? string.Empty).Trim();
-            if (floatPattern.IsMatch(s) && double.TryParse(s.Replace("_", ""), NumberStyles.Float, CultureInfo.InvariantCulture, out value)
-                && !double.IsInfinity(value))
-                return true;
-            if (errors != null)
-                errors.Add(string.Format("Invalid real literal: {0}", text));
-            return false;
+            return floatPattern.IsMatch(s) && double.TryParse(s.Replace("_", ""), NumberStyles.Float, CultureInfo.InvariantCulture, out value)
+                && !double.IsInfinity(value);
         }
     }
 }

@@ -17,13 +17,6 @@ namespace CPSim.Trends
             Enabled = true;
         }
 
-        public override object Clone()
-        {
-            DataGridViewDisableButtonCell cell = (DataGridViewDisableButtonCell)base.Clone();
-            cell.Enabled = Enabled;
-            return cell;
-        }
-
         protected override void Paint(Graphics graphics, Rectangle clipBounds, Rectangle cellBounds, int rowIndex,
             DataGridViewElementStates elementState, object value, object formattedValue, string errorText,
             DataGridViewCellStyle cellStyle, DataGridViewAdvancedBorderStyle advancedBorderStyle, DataGridViewPaintParts paintParts)

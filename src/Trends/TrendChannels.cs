@@ -38,13 +38,11 @@ namespace CPSim.Trends
         }
 
         /// <summary>
-        /// The bound variable's value, else the channel's Value text; null for an unknown channel.
+        /// The bound variable's value, else the channel's Value text.
         /// </summary>
         public string GetChannelValue(string name)
         {
             ChannelData channel = GetChannel(name);
-            if (channel == null)
-                return null;
             return (channel.Variable != null) ? channel.Variable.Value : channel.Value;
         }
     }
