@@ -24,7 +24,6 @@ namespace CPSim.Forms {
                 foreach (Variable v in Form1.CPSimForm.Variables.Values)
                     variables[v.Name] = v;
             }
-            TrendChannels = trend.Channels;
         }
 
         public TrendChannels TrendChannels {
