@@ -129,6 +129,18 @@ namespace CPSim
         }
 
         /// <summary>
+        /// Clears list
+        /// </summary>
+        protected override void ClearItems()
+        {
+            // Unhooks every item, as RemoveItem does for one, so a cleared variable no longer
+            // raises ItemChanged.
+            foreach (Variable item in this.Items)
+                item.PropertyChanged -= new PropertyChangedEventHandler(item_PropertyChanged);
+            base.ClearItems();
+        }
+
+        /// <summary>
         /// On item changed event
         /// </summary>
         private void OnItemChanged(ItemChangedEventArgs e)

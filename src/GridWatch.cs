@@ -44,6 +44,8 @@ namespace CPSim
             // The list suppresses ItemChanged from ListChanged, so this handler is the only path
             // by which value updates reach the grid.
             listvars.ItemChanged += new ItemChangedEventHandler(OnGridItemChanged);
+            // A window that is disposed without FormClosed (under Mono, one never shown) unhooks here.
+            Disposed += delegate { listvars.ItemChanged -= new ItemChangedEventHandler(OnGridItemChanged); };
 
             dataGridView1.AutoGenerateColumns = false;
             dataGridView1.AutoSize = true;

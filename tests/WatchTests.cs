@@ -76,6 +76,23 @@ namespace CPSim.Tests
         }
 
         [Fact]
+        public void RefilledThenClosedListNoLongerRepaintsForItsVariables()
+        {
+            // As the debugger's autos: never shown, refilled on every refresh, closed at Stop.
+            Variable in2 = new Variable("in2", "INT", 0) { Value = "0" };
+            GridWatch autos = new GridWatch("AUTO variables", new Host(), true);
+            List<int> changed = new List<int>();
+            autos.listvars.ItemChanged += (s, e) => changed.Add(e.Index);
+            autos.listvars.Add(in2);
+            autos.listvars.Clear();
+            autos.listvars.Add(in2);
+            in2.Value = "1";
+            Assert.Equal(new[] { 0 }, changed);
+            autos.Close();
+            in2.Value = "2";
+        }
+
+        [Fact]
         public void MembersShowHideAndMemberListByDoubleClick()
         {
             Variable s = new Variable("s", "S_T", 0);
