@@ -38,7 +38,7 @@ namespace CPSim
     /// <remarks>
     /// https://msdn.microsoft.com/fr-BE/library/ms132679.aspx
     /// </remarks>
-    public class GridBindingList : BindingList<Variable>
+    public class GridBindingList : BindingList<Variable>, ITypedList
     {
         /// <summary>
         /// Finds variable by name
@@ -64,6 +64,22 @@ namespace CPSim
             }
             catch { return null; }
             return null;
+        }
+
+        /// <summary>
+        /// Gives the grid Variable's properties, whatever the runtime type of the first item
+        /// </summary>
+        public PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+        {
+            return TypeDescriptor.GetProperties(typeof(Variable));
+        }
+
+        /// <summary>
+        /// Gets list name
+        /// </summary>
+        public string GetListName(PropertyDescriptor[] listAccessors)
+        {
+            return typeof(Variable).Name;
         }
 
         /// <summary>

@@ -166,8 +166,8 @@ namespace CPSim
             if (listvars[e.RowIndex].Value == null)
                 return;
             
-            // reparse variable
-            listvars[e.RowIndex].Parse(listvars[e.RowIndex].DisplayValue);
+            // reparse variable from its default form, which Parse reads whatever the display format
+            listvars[e.RowIndex].Parse(listvars[e.RowIndex].DisplayValueAs(ProcDCP.DisplayFormats.Default));
             dataGridView1.Refresh();
             if (VariableValueModified != null)
                 VariableValueModified.Invoke(listvars[e.RowIndex]);

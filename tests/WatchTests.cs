@@ -59,6 +59,14 @@ namespace CPSim.Tests
             Assert.Null(dlg.Variable);
         }
 
+        static void Edit(GridWatch gw, int row, string text)
+        {
+            gw.dataGridView1.CurrentCell = gw.dataGridView1[1, row];
+            gw.dataGridView1.BeginEdit(true);
+            gw.dataGridView1.EditingControl.Text = text;
+            gw.dataGridView1.EndEdit();
+        }
+
         [Fact]
         public void EditedValueIsParsedAndReportedForWriting()
         {
@@ -66,13 +74,43 @@ namespace CPSim.Tests
             GridWatch gw = Shown(b);
             Variable written = null;
             gw.VariableValueModified += v => written = v;
-            gw.dataGridView1.CurrentCell = gw.dataGridView1[1, 0];
-            gw.dataGridView1.BeginEdit(true);
-            gw.dataGridView1.EditingControl.Text = "TRUE";
-            gw.dataGridView1.EndEdit();
+            Edit(gw, 0, "TRUE");
             Assert.Equal("1", b.Value);
             Assert.Same(b, written);
             gw.Close();
+        }
+
+        [Fact]
+        public void IntEditedInHexIsStoredAsNumberAndShownInHex()
+        {
+            Variable in2 = new Variable("in2", "INT", 0) { Value = "0", DisplayFormat = ProcDCP.DisplayFormats.SymbolicFormat };
+            GridWatch gw = Shown(in2);
+            Edit(gw, 0, "100");
+            Assert.Equal("100", in2.Value);
+            Assert.Equal("16#64", gw.dataGridView1[1, 0].FormattedValue);
+            Edit(gw, 0, "-5");
+            Assert.Equal("-5", in2.Value);
+            gw.Close();
+        }
+
+        [Fact]
+        public void StructOrArrayAsFirstRowKeepsNameAndValueColumns()
+        {
+            using (Form1 form = new Form1())
+            {
+                Assert.True(form.OpenProject(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "data", "demo.xcp")));
+                foreach (string first in new[] { "s", "arr" })
+                {
+                    Variable t = form.GetVariable("t");
+                    GridWatch gw = Shown(); // then filled, as by dragging from the tree
+                    gw.listvars.Add(form.GetVariable(first));
+                    gw.listvars.Add(t);
+                    Assert.Equal(new object[] { first, "t" }, new[] { gw.dataGridView1[0, 0].FormattedValue, gw.dataGridView1[0, 1].FormattedValue });
+                    Edit(gw, 1, "T#3s");
+                    Assert.Equal("3000", t.Value);
+                    gw.Close();
+                }
+            }
         }
 
         [Fact]
