@@ -428,15 +428,21 @@ namespace CPSim
 		private void UpdateTaskWindow()
 		{
 			// Non-reentrant guard: if an update is already running, this call is skipped rather
-			// than queued. The flag goes back to 0 only after the task state has been stored.
+			// than queued. The flag goes back to 0 when the update ends, also when it throws.
 			if (Interlocked.Exchange(ref alreadyUpdating, 1) == 0)
 			{
-				VMTaskState vmtaskstate = vmTarget.GetTaskState();
-				if (currentTask != null)
+				try
 				{
-					currentTask.State = vmtaskstate;
+					VMTaskState vmtaskstate = vmTarget.GetTaskState();
+					if (currentTask != null)
+					{
+						currentTask.State = vmtaskstate;
+					}
 				}
-				Interlocked.Exchange(ref alreadyUpdating, 0);
+				finally
+				{
+					Interlocked.Exchange(ref alreadyUpdating, 0);
+				}
 			}
 		}
 
@@ -895,12 +901,16 @@ namespace CPSim
 							vmDebuggingTarget.RemoveBreakpoint(bpt);
 						}
 					}
-					//Set to default "Debug mode"
-					vmDebuggingTarget.SetDebuggingMode(0);
 					//Let the target run on
 					toolStripDebugContinue_Click(sender, new EventArgs());
+					//Set to default "Debug mode" (Continue has just set cycle by cycle)
+					vmDebuggingTarget.SetDebuggingMode(0);
 					//Unsubscribe from events
 					vmTarget.OnPreCommand -= OnPreCommand;
+					vmTarget.OnStopped -= OnStopped;
+					vmTarget.OnCycleStart -= OnCycleStart;
+					vmTarget.OnBreakpoint -= OnBreakpoint;
+					vmTarget.OnCycleEnd -= OnCycleEnd;
 
 					//Close(hide) all opened +debugging windows
 					if (editorVMASM != null)
@@ -1055,8 +1065,8 @@ namespace CPSim
 				vmTarget.GetData(var);
 			}
 			autoGridWindow.AdjustSize();
-			// From now on the grid shows the autos list instead of dispVarList.
-			varViewGridView.DataSource = autoGridWindow.listvars;
+			// The autos window's own grid shows the refilled list; varViewGridView keeps dispVarList.
+			autoGridWindow.dataGridView1.DataSource = autoGridWindow.listvars;
 		}
 
 		private void AutoGridAddVariable(ListViewVarEntry var)
@@ -1167,9 +1177,14 @@ namespace CPSim
 			if (frm.ShowDialog() == DialogResult.OK)
 			{
 				Variable newVar = new Variable();
-				// Convert.ToUInt32 accepts decimal text only. Input such as "1A" throws, and
-				// nothing here catches it.
-				newVar.Address = Convert.ToUInt32(frm.txtAddress.Text);
+				uint address;
+				// The dialog takes the address as decimal text; other text such as "1A" adds no
+				// variable, as in the watch lists.
+				if (!uint.TryParse(frm.txtAddress.Text, out address))
+				{
+					return;
+				}
+				newVar.Address = address;
 				newVar.Name = newVar.DisplayName = frm.txtIdentifier.Text;
 				newVar.Type = CPType.Parse(frm.cbVariableType.Text);
 				dispVarList.Add(newVar);
@@ -1190,10 +1205,16 @@ namespace CPSim
 			if (saveFileDialog1.ShowDialog() == DialogResult.OK)
 			{
 				BinaryWriter bw = new BinaryWriter(new FileStream(saveFileDialog1.FileName, FileMode.Create));
-				// Dumps the whole data memory from address 0 up to the selector maximum.
-				byte[] array = vmDebuggingTarget.GetData(taskName, 0, (uint)numMemoryAddress.Maximum);
-				bw.Write(array);
-				bw.Close();
+				try
+				{
+					// Dumps the whole data memory from address 0 up to the selector maximum.
+					byte[] array = vmDebuggingTarget.GetData(taskName, 0, (uint)numMemoryAddress.Maximum);
+					bw.Write(array);
+				}
+				finally
+				{
+					bw.Close();
+				}
 			}
 		}
 

@@ -66,6 +66,64 @@ namespace CPSim.Tests
             }
         }
 
+        static void Pump(int ms)
+        {
+            for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+                Application.DoEvents();
+        }
+
+        // Fills the add dialog once it is shown modally, and confirms it.
+        static void AddInDialog(ToolStripItem add, string name, string address)
+        {
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                FrmAddVariable dlg = Application.OpenForms.OfType<FrmAddVariable>().FirstOrDefault();
+                if (dlg == null)
+                    return;
+                timer.Stop();
+                dlg.txtIdentifier.Text = name;
+                dlg.txtAddress.Text = address;
+                dlg.cbVariableType.SelectedItem = "INT";
+                dlg.DialogResult = DialogResult.OK;
+            };
+            timer.Start();
+            add.PerformClick();
+            timer.Dispose();
+        }
+
+        [Fact]
+        public void VariablesAddedInTheDebuggerStayInItsGridAndAHexAddressAddsNone()
+        {
+            VMASMEditor editor;
+            using (Form1 form = OpenDebugger(out editor))
+            {
+                DataGridView grid = (DataGridView)form.MdiChildren.OfType<AdvancedDebugForm>().Single().Controls.Find("varViewGridView", true).Single();
+                ToolStripItem add = grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Add Variable");
+                AddInDialog(add, "q", "1A");
+                AddInDialog(add, "q", "40");
+                Key(editor, Keys.F12); // refreshes the debugger's windows, the autos among them
+                Assert.Equal(new[] { "q" }, grid.Rows.Cast<DataGridViewRow>().Select(r => ((Variable)r.DataBoundItem).Name));
+                form.StopSimulation();
+            }
+        }
+
+        [Fact]
+        public void EndedSessionNoLongerPausesTheTargetStartedAgain()
+        {
+            VMASMEditor editor;
+            using (Form1 form = OpenDebugger(out editor))
+            {
+                form.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripButton>()).Single(i => i.Text == "Cycle by cycle").Checked = true;
+                Pump(300);
+                form.StopSimulation();
+                form.StartSimulation();
+                Pump(500);
+                Assert.Equal(VMTaskState.Running, form.VMCurrentTarget.GetTaskState());
+                form.StopSimulation();
+            }
+        }
+
         [Fact]
         public void CodeWindowMapsListingAddressesToLines()
         {
