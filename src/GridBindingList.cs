@@ -46,8 +46,7 @@ namespace CPSim
         /// <param name="isshortname">true if i looking for exactly same variable (if shortname is same)</param>
         public Variable FindByName(string name, bool isshortname)
         {
-            // Any exception, such as a null name when isshortname is false, yields null instead of
-            // propagating.
+            // Any exception yields null instead of propagating.
             try
             {
                 foreach (Variable variable in this)
@@ -56,9 +55,9 @@ namespace CPSim
                     string n = isshortname ? variable.ShortName : variable.Name;
                     if (isshortname && string.Equals(variable.ShortName, name, StringComparison.OrdinalIgnoreCase))
                         return variable;
-                    // A suffix match is used for full names: a name passed as "Main.X" finds a
-                    // variable named "X". The first match in list order wins.
-                    if (!isshortname && name.EndsWith(variable.Name, StringComparison.OrdinalIgnoreCase))
+                    // Full names must match whole, ignoring case. The first match in list order
+                    // wins.
+                    if (!isshortname && string.Equals(variable.Name, name, StringComparison.OrdinalIgnoreCase))
                         return variable;
                 }
             }

@@ -37,11 +37,12 @@ namespace CPSim
             Variable ret = new Variable(pVariable.Name, pVariable.Type, pVariable.Address);
             ret.Active = pVariable.Active;
             ret.ArraySize = pVariable.Size;
+            // The value is set before Constant, which blocks later writes.
+            ret.Value = pVariable.Value;
             ret.Constant = pVariable.Constant;
             ret.DisplayName = pVariable.DisplayName;
             ret.Hidden = pVariable.Hidden;
             ret.Valid = pVariable.Valid;
-            ret.Value = pVariable.Value;
         
             if (pVariable.SubMembers != null)
             {
@@ -92,7 +93,7 @@ namespace CPSim
         public String Name
         {
             get { return sName; }
-            set { NotifyPropertyChanged("Name"); sName = value; }
+            set { sName = value; NotifyPropertyChanged("Name"); }
         }
 
         private String sDisplayName;
@@ -100,19 +101,19 @@ namespace CPSim
         {
             // An empty or null display name falls back to the full Name.
             get { if (!String.IsNullOrEmpty(sDisplayName)) return sDisplayName; return Name; }
-            set { NotifyPropertyChanged("DisplayName"); sDisplayName = value; }
+            set { sDisplayName = value; NotifyPropertyChanged("DisplayName"); }
         }
         private UInt32 uAddress;
         public UInt32 Address
         {
             get { return uAddress; }
-            set { NotifyPropertyChanged("Address"); uAddress = value; }
+            set { uAddress = value; NotifyPropertyChanged("Address"); }
         }
         private VMTask mTask;
         public VMTask Task
         {
             get { return mTask; }
-            set { NotifyPropertyChanged("Task"); mTask = value; }
+            set { mTask = value; NotifyPropertyChanged("Task"); }
         }
         String sValue;
         private ProcDCP.CPType eType;
@@ -154,15 +155,15 @@ namespace CPSim
                     return;
 
                 bool bSignal = false;
+                String display = null;
                 if (sValue != value)
                 {
                     bSignal = true;
+                    // The old display, compared below with the new one.
+                    display = DisplayValue;
                 }
                 sValue = value; 
                 if (bSignal) {
-                    // Reading DisplayValue runs DisplayValueAs, which may update Valid for the new
-                    // value.
-                    String display = DisplayValue;
                     if (ValueChanged != null)
                     {
                         ValueChanged(this, new EventArgs());
@@ -176,12 +177,12 @@ namespace CPSim
             }
         }
         /// <summary>
-        /// Converts with the current culture. A non-convertible or null value throws, for example
-        /// FormatException or InvalidCastException.
+        /// Converts with the invariant culture, in which values are stored. A non-convertible or
+        /// null value throws, for example FormatException or InvalidCastException.
         /// </summary>
         public T ValueAs<T>()
         {
-            return (T)Convert.ChangeType(sValue, typeof(T));
+            return (T)Convert.ChangeType(sValue, typeof(T), CultureInfo.InvariantCulture);
         }
         public String ShortName
         {
@@ -600,9 +601,9 @@ namespace CPSim
                     int b;
                     if ( CPDev.STComp05.STParser.ParseIntST( s, out b ) )
                     {
-                        // Values above 256 to the power of the type size are dropped, and Value
+                        // Values from 256 to the power of the type size up are dropped, and Value
                         // stays as it was.
-                        if ( b <= Math.Pow( 256.0, Type.SizeOf() ) )
+                        if ( b < Math.Pow( 256.0, Type.SizeOf() ) )
                         {
                             Value = b.ToString();
                         }
@@ -615,7 +616,7 @@ namespace CPSim
                     long l;
                     if ( CPDev.STComp05.STParser.ParseLInt( s, out l, null ) )
                     {
-                        if ( l <= Math.Pow( 256.0, Type.SizeOf() ) )
+                        if ( l < Math.Pow( 256.0, Type.SizeOf() ) )
                         {
                             Value = l.ToString();
                         }

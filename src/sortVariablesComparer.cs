@@ -16,8 +16,8 @@ namespace CPSim
         }
 
         /// <summary>
-        /// Mode 0 puts nodes without a Variable tag last, mode 1 sorts by text descending, mode 2
-        /// by address; any exception counts as equal.
+        /// Mode 0 puts nodes without a Variable tag last (by text among themselves), mode 1 sorts by
+        /// text descending, mode 2 by address; any exception counts as equal.
         /// </summary>
         int IComparer<TreeNode>.Compare(TreeNode x, TreeNode y)
         {
@@ -29,7 +29,7 @@ namespace CPSim
                 {
                     // default 
                     case 0:
-                        if (vl == null) return 1;
+                        if (vl == null) return (vr == null) ? String.Compare(x.Text, y.Text) : 1;
                         if (vr == null) return -1;
                         return String.Compare(x.Text, y.Text);
                     // by name

@@ -64,6 +64,7 @@ namespace CPSim.Tests
             Assert.Throws<Exception>(() => r.GetExpressionAddress("nosuch"));
             Assert.Throws<Exception>(() => r.GetExpressionAddress("arr[5]"));
             Assert.Throws<Exception>(() => r.GetExpressionAddress("arr[2"));
+            Assert.Throws<Exception>(() => r.GetExpressionAddress("arr[in2]"));
         }
 
         // A missing VM specification, or a file that is no specification, gives no resolver.

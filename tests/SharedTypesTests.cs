@@ -26,7 +26,7 @@ namespace CPSim.Tests
         {
             ProcDCP.Variable p = new ProcDCP.Variable { Name = "s", Type = "S_T", Address = 24, Valid = true, Size = 8,
                 SubMembers = new List<ProcDCP.Variable> {
-                    new ProcDCP.Variable { Name = "s.x", Type = "INT", Address = 24, Value = "-3", Valid = true },
+                    new ProcDCP.Variable { Name = "s.x", Type = "INT", Address = 24, Value = "-3", Valid = true, Constant = true },
                     new ProcDCP.Variable { Name = "s.t", Type = "tod", Address = 26, Value = "203304192", Valid = true } } };
 
             Variable v = Variable.FromProcDCP(p);
@@ -36,6 +36,7 @@ namespace CPSim.Tests
             Assert.Equal(new[] { "s.x", "s.t" }, v.SubMembers.Select(m => m.Name));
             Assert.All(v.SubMembers, m => Assert.Same(v, m.Parent));
             Assert.Equal(CPTypes.INT, (CPTypes)v.SubMembers[0].Type);
+            Assert.Equal("-3", v.SubMembers[0].Value);
             Assert.Equal("12:30:45", v.SubMembers[1].DisplayValue);
         }
 

@@ -57,6 +57,17 @@ namespace CPSim.Tests
             Assert.Null(dlg.Variable);
             dlg.txtIdentifier.Text = " ";
             Assert.Null(dlg.Variable);
+
+            // Suggestions follow the last space-separated word, and taking one replaces that word.
+            dlg.Show();
+            dlg.txtIdentifier.Text = "y X";
+            MethodInfo keyUp = typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance);
+            keyUp.Invoke(dlg.txtIdentifier, new object[] { new KeyEventArgs(Keys.X) });
+            Assert.True(dlg.txtIdentifier.Parent.Controls.OfType<ListBox>().Single().Visible);
+            MethodInfo keyDown = typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance);
+            keyDown.Invoke(dlg.txtIdentifier, new object[] { new KeyEventArgs(Keys.Return) });
+            Assert.Equal("y x", dlg.txtIdentifier.Text);
+            dlg.Close();
         }
 
         static void Edit(GridWatch gw, int row, string text)
@@ -125,7 +136,8 @@ namespace CPSim.Tests
             autos.listvars.Clear();
             autos.listvars.Add(in2);
             in2.Value = "1";
-            Assert.Equal(new[] { 0 }, changed);
+            // Once for Value and once for DisplayValue, from the one hook of the list.
+            Assert.Equal(new[] { 0, 0 }, changed);
             autos.Close();
             in2.Value = "2";
         }

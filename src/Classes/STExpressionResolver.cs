@@ -200,6 +200,10 @@ namespace CPSim.Classes
                 {
                     if (n.Data.Typ != STTokenType.INTEGER)
                     {
+                        // Only the array expression is resolved here; an index that is not an
+                        // integer literal (a variable, an expression) cannot be.
+                        if (n != node.FirstChildNode)
+                            return new KeyValuePair<bool, string>(false, n.Data.Tekst);
                         var result = this.SearchExpressionTree(n, variableCheck, data);
                         ret &= result.Key;
                     }

@@ -154,11 +154,11 @@ namespace CPSim.Controls {
                 case Keys.Tab:
                 case Keys.Return:
                     // A visible popup always has an item selected, because it only opens with at
-                    // least one match and then selects the first. The whole Text is replaced, not
-                    // only the last space-separated word.
+                    // least one match and then selects the first. Only the last space-separated
+                    // word is replaced.
                     if (_listBox.Visible) {
                         // Accept the current selection.
-                        this.Text = _listBox.SelectedItem.ToString();
+                        this.Text = this.Text.Substring(0, this.Text.LastIndexOf(' ') + 1) + _listBox.SelectedItem.ToString();
                         // Close the popup.
                         ResetListBox();
                         // Set the former input value 
@@ -238,7 +238,7 @@ namespace CPSim.Controls {
         private void _listBox_DoubleClick(object sender, EventArgs e) {
             if (_listBox.Visible) {
                 // Accept the current selection.
-                this.Text = _listBox.SelectedItem.ToString();
+                this.Text = this.Text.Substring(0, this.Text.LastIndexOf(' ') + 1) + _listBox.SelectedItem.ToString();
                 // Close the popup.
                 ResetListBox();
                 // Set the former input value 
@@ -267,9 +267,9 @@ namespace CPSim.Controls {
                 _formerValue = this.Text;
             }
 
-            // Matching is a case-insensitive substring test anywhere in the value, e.g. "mp"
-            // matches both "Temp1" and "MPX". Empty text or null Values hides the popup.
-            String match = this.Text;
+            // The last space-separated word is matched, case-insensitively anywhere in the value,
+            // e.g. "mp" matches both "Temp1" and "MPX". An empty word or null Values hides the popup.
+            String match = this.Text.Substring(this.Text.LastIndexOf(' ') + 1);
 
             if ((_values != null) && (match.Length > 0)) {
                 // List all values matching the input anywhere.
