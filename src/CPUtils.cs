@@ -21,8 +21,6 @@ namespace CPSim
             if (!File.Exists(fileName))
                 return 0;
 
-            BinaryReader br = new BinaryReader(File.Open(fileName, FileMode.Open, FileAccess.Read));
-
             bool CRC_AlignedMem = false;
             // Unless the setting is 0, or the current target is the CPSimulation.CPTarget type, an
             // odd-length file is checksummed as if padded with one zero byte to an even length.
@@ -31,6 +29,10 @@ namespace CPSim
             {
                 CRC_AlignedMem = true;
             }
+
+            // Opened after the settings and the target are read, so a failure there leaves no
+            // file open.
+            BinaryReader br = new BinaryReader(File.Open(fileName, FileMode.Open, FileAccess.Read));
 
             bool AdjustBuffer = false;
             long bl = br.BaseStream.Length;

@@ -24,31 +24,40 @@ namespace CPSim
         }
 
         /// <summary>
-        /// Relays the target's cycle event to remote subscribers. A throwing or disconnected
-        /// subscriber is swallowed so it cannot break the target's own cycle.
+        /// Relays the target's cycle event to each remote subscriber in turn. A throwing or
+        /// disconnected subscriber is dropped, so it cannot break the target's own cycle nor keep
+        /// the later subscribers from the event.
         /// </summary>
         void Target_OnCycleStart()
         {
-            try
-            {
-                if (OnCycleStart != null)
-                    OnCycleStart();
-            }
-            catch(Exception ex)
-            {
-            }
+            if (OnCycleStart != null)
+                foreach (CPDev.Public.CycleStartEvent handler in OnCycleStart.GetInvocationList())
+                {
+                    try
+                    {
+                        handler();
+                    }
+                    catch(Exception ex)
+                    {
+                        OnCycleStart -= handler;
+                    }
+                }
         }
 
         void Target_OnCycleEnd()
         {
-            try
-            {
-                if (OnCycleEnd != null)
-                    OnCycleEnd();
-            }
-            catch (Exception ex)
-            {
-            }
+            if (OnCycleEnd != null)
+                foreach (CPDev.Public.CycleEndEvent handler in OnCycleEnd.GetInvocationList())
+                {
+                    try
+                    {
+                        handler();
+                    }
+                    catch (Exception ex)
+                    {
+                        OnCycleEnd -= handler;
+                    }
+                }
         }
         
         /// <summary>

@@ -25,6 +25,16 @@ namespace CPSim.Tests
                 Assert.Equal(1234, form.VMCurrentTarget.GetDataWord(0x0A));
                 form.VMCurrentTarget.SetDataWord(0x0A, 4321);
                 Assert.Equal(4321, client.GetDataWord(0x0A));
+
+                // A subscriber that throws is dropped; the next one still gets every cycle.
+                DataSourceServer server = new DataSourceServer();
+                int failed = 0, served = 0;
+                server.OnCycleEnd += () => { failed++; throw new InvalidOperationException(); };
+                server.OnCycleEnd += () => served++;
+                for (DateTime end = DateTime.Now.AddSeconds(3); served < 2 && DateTime.Now < end; System.Threading.Thread.Sleep(10))
+                    System.Windows.Forms.Application.DoEvents();
+                Assert.True(served >= 2);
+                Assert.Equal(1, failed);
                 form.StopSimulation();
             }
         }

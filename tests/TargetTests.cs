@@ -57,14 +57,18 @@ namespace CPSim.Tests
             v.Value = "";
             Assert.True(PumpUntil(() => v.Value == "-1234", 3000));
 
-            int stopped = -1, cycles = 0;
-            engine.OnStopped += r => stopped = r;
+            int stopped = -1, cycles = 0, stops = 0;
+            engine.OnStopped += r => { stopped = r; stops++; };
             target.OnCycleEnd += () => cycles++;
             engine.Stop();
             PumpUntil(() => false, 300);
             Assert.Equal(0, stopped);
             Assert.Equal(0, cycles);
             Assert.Empty(messages);
+
+            // A later run on the same target no longer reaches the stopped engine.
+            StartDemo(target, messages).Stop();
+            Assert.Equal(1, stops);
         }
 
         [Fact]

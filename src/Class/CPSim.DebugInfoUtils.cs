@@ -70,8 +70,10 @@ namespace CPSim.Class
                 // working directory.
                 string strpath = System.IO.Path.GetDirectoryName(X_FilesA); //z jakiego katalogu importujemy?
                 // PRE includes are loaded before this file's own definitions, and POST includes
-                // after them; errors returned by included files are ignored.
-                LoadLCFFunctions(System.IO.Path.Combine(strpath, ixel.InnerText));
+                // after them; an error of an included file is returned as this file's.
+                string includeError = LoadLCFFunctions(System.IO.Path.Combine(strpath, ixel.InnerText));
+                if (includeError != String.Empty)
+                    return includeError;
             }
 
 
@@ -237,12 +239,15 @@ namespace CPSim.Class
                 foreach (XmlElement ixel in TM.SelectNodes(string.Format("/{0}/VMSPEC/INCLUDE/POST", ConfigManager.ROM.gCPDevRootConst)))
                 {
                     string strpath = System.IO.Path.GetDirectoryName(X_FilesA); //z jakiego katalogu importujemy?
-                    LoadLCFFunctions(System.IO.Path.Combine(strpath, ixel.InnerText));
+                    string includeError = LoadLCFFunctions(System.IO.Path.Combine(strpath, ixel.InnerText));
+                    if (includeError != String.Empty)
+                        return includeError;
                 }
             }
             else
             {
                 GlobalRoot = null;
+                return String.Format("The LCF file: \"{0}\" is not a VM specification of a known version.", X_FilesA);
             }
             return string.Empty;
         }

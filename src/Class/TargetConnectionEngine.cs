@@ -348,13 +348,21 @@ namespace CPSim.Class
             }
         }
 
+        /// <summary>
+        /// Stops the timer and the target, then takes back the handlers that Start added, so a
+        /// later Start, of this engine or another on the same target, adds them once.
+        /// </summary>
         public void Stop()
         {
             this._timer.Stop();
+            this._timer.Tick -= new EventHandler(SimulationTimer_Tick);
 
             if (this._currentTarget != null)
             {
                 this._currentTarget.Stop();
+                this._currentTarget.OnStopped -= new StoppedEvent(_currentTarget_OnStopped);
+                this._currentTarget.OnCycleEnd -= new CPDev.Public.CycleEndEvent(Target_OnCycleEnd);
+                this._currentTarget.OnBreakpoint -= new CPDev.Public.BreakpointEvent(Target_OnBreakpoint);
             }
         }
 
