@@ -12,6 +12,9 @@ namespace CPSim.Forms {
         public TrendTypes TrendType;
         int currentCycle;
         bool keepAspectRatio;
+        // Step of the test curve of an XY trend whose type is not real data; it advances by one
+        // every sample.
+        float stepAnglevel = 0;
         Point startZoomPos, currentZoomPos;
         bool drawingZoomRectangle;
         bool movingTrend;
@@ -77,7 +80,8 @@ namespace CPSim.Forms {
 
             // Draw channel labels
             float xp = trend.xw1 + 3;
-            Font font = new Font(new FontFamily(GenericFontFamilies.Monospace), 10, FontStyle.Regular, GraphicsUnit.Pixel);
+            FontFamily family = new FontFamily(GenericFontFamilies.Monospace);
+            Font font = new Font(family, 10, FontStyle.Regular, GraphicsUnit.Pixel);
             foreach (ChannelData chan in trend.Channels) {
                 if (chan.Active) {
                     Color color = chan.Color;
@@ -94,6 +98,7 @@ namespace CPSim.Forms {
                     // measured width of the previous one.
                     e.Graphics.DrawString(txt, font, brush, xp, trend.yz1 + 3, StringFormat.GenericDefault);
                     xp += e.Graphics.MeasureString(txt, font).Width + 10;
+                    brush.Dispose();
                 }
             }
 
@@ -106,7 +111,10 @@ namespace CPSim.Forms {
                 String txt = String.Format("{0:0.####}:{1:0.####}", val[0], val[1]);
                 e.Graphics.DrawString(txt, font, brush, rect.Right, rect.Bottom, StringFormat.GenericDefault);
                 e.Graphics.DrawRectangle(Pens.Gray, rect);
+                brush.Dispose();
             }
+            font.Dispose();
+            family.Dispose();
         }
         
         /// <summary>
@@ -213,7 +221,6 @@ namespace CPSim.Forms {
                             trend.val[0, 2] = (-float.Parse(angle, System.Globalization.CultureInfo.InvariantCulture.NumberFormat) + 90) * 3.14159265f / 180.0f;
                         } else {
                             float ampDegree = 10f;
-                            float stepAnglevel = 0;
                             stepAnglevel = stepAnglevel + 1f;
                             float angleGrado = 60;
                             trend.val[0, 0] = ampDegree * (float)Math.Sin((2 * 3.14159265f * stepAnglevel) / 180);

@@ -279,16 +279,19 @@ namespace CPSim.Trends
 
                             float xx1, xx2;
 
-                            // An end outside the range is moved along the segment to where it
-                            // meets the limit. The divisor y2 - y1 cannot be zero here, because
-                            // the other end is not beyond the same limit.
-                            if (y1 > this.currentYmax) xx1 = x1 + (x2 - x1) * (this.currentYmax - y1) / (y2 - y1);
-                            else if (y1 < this.currentYmin) xx1 = x1 + (x2 - x1) * (this.currentYmin - y1) / (y2 - y1);
+                            // An end outside the range is moved along the segment, which now ends
+                            // at currentXmax, to where it meets the limit, and drawn on that limit.
+                            // The divisor y2 - y1 cannot be zero here, because the other end is not
+                            // beyond the same limit.
+                            if (y1 > this.currentYmax) xx1 = x1 + (this.currentXmax - x1) * (this.currentYmax - y1) / (y2 - y1);
+                            else if (y1 < this.currentYmin) xx1 = x1 + (this.currentXmax - x1) * (this.currentYmin - y1) / (y2 - y1);
                             else xx1 = x1;
 
-                            if (y2 > this.currentYmax) xx2 = x1 + (x2 - x1) * (this.currentYmax - y1) / (y2 - y1);
-                            else if (y2 < this.currentYmin) xx2 = x1 + (x2 - x1) * (this.currentYmin - y1) / (y2 - y1);
+                            if (y2 > this.currentYmax) xx2 = x1 + (this.currentXmax - x1) * (this.currentYmax - y1) / (y2 - y1);
+                            else if (y2 < this.currentYmin) xx2 = x1 + (this.currentXmax - x1) * (this.currentYmin - y1) / (y2 - y1);
                             else xx2 = this.currentXmax;
+                            y1 = Math.Min(Math.Max(y1, this.currentYmin), this.currentYmax);
+                            y2 = Math.Min(Math.Max(y2, this.currentYmin), this.currentYmax);
 
                             DrawTrendLine(e.Graphics, dataPen[j], Channels[j + 1].LineStyle, Channels[j + 1].LineThickness,
                                             xw2 - (xx1 - this.currentXmin) * factorX, yw2 - (y1 - this.currentYmin) * factorY, xw2 - (xx2 - this.currentXmin) * factorX, yw2 - (y2 - this.currentYmin) * factorY);

@@ -231,10 +231,10 @@ namespace CPSim.Trends
                             o = dataX[k, rIndx] + halfLen * (float)Math.Cos(dataH[0, rIndx]) - dataX_offset;
                             p = dataY[k, rIndx] - halfLen * (float)Math.Sin(dataH[0, rIndx]) - dataY_offset;
                             s = dataY[k, rIndx] + halfLen * (float)Math.Sin(dataH[0, rIndx]) - dataY_offset;
-                            // `continue` skips the trail segment for this channel as well as the
-                            // marker, because both are drawn in the same loop iteration.
+                            // A marker outside the limits is skipped; the trail segment below is
+                            // still drawn.
                             if (((m < currentXmin) && (o < currentXmin)) || ((m > currentXmax) && (o > currentXmax)))
-                                continue;
+                                goto trail;
                             // Clipping is done as two passes, first to the X limits and then to
                             // the Y limits. Each pass slides an end point along the line by
                             // interpolation. A segment that is vertical (o == m) or horizontal (s
@@ -264,7 +264,7 @@ namespace CPSim.Trends
                                 }
                             }
                             if (((p < currentYmin) && (s < currentYmin)) || ((p > currentYmax) && (s > currentYmax)))
-                                continue;
+                                goto trail;
                             if (s != p)
                             {
                                 // yDeltaLim is the inverse slope dx/dy. It is used to move X when
@@ -305,6 +305,7 @@ namespace CPSim.Trends
                         //
                         // To plot the trail of the vehicle.
                         //
+                    trail:
                         m = dataX[k, rIndx] - dataX_offset;
                         o = dataX[k, rInd_1] - dataX_offset;
                         p = dataY[k, rIndx] - dataY_offset;
