@@ -150,7 +150,8 @@ namespace CPSim
 			targetDebugMode = vmDebuggingTarget.SetDebuggingMode(0); //Set to 0 just to clear all the breakpoints
 			if (MdiParent is ICPDevAppMainWindow)
 			{
-				toolShowTempVars.Visible = false;
+				// The Auto button stays: the autos show only in their own window, not in
+				// varViewGridView.
 				toolStripComboBoxTasks.Visible = false;
 				ICPDevAppMainWindow appWindow = MdiParent as ICPDevAppMainWindow;
 				// The loop ends only if AddItemToToolStrip takes the item out of toolStrip1;
