@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -24,6 +25,9 @@ namespace CPSim.Tests
                 Assert.True(form.OpenProject(Data("demo.xcp")));
                 TreeNode s = form.treeView1.Nodes.Cast<TreeNode>().Single(n => ((Variable)n.Tag).Name == "s");
                 Assert.Equal(0x18u + 2, ((Variable)s.Nodes[1].Tag).Address);
+                // Nodes without a variable sort by text among themselves.
+                IComparer<TreeNode> byDefault = new sortVariablesComparer(0);
+                Assert.True(byDefault.Compare(new TreeNode("a"), new TreeNode("b")) < 0 && byDefault.Compare(new TreeNode("b"), new TreeNode("a")) > 0);
 
                 Assert.Equal(2u, form.GetVariable("in12").Address);
                 Assert.Equal("w", form.GetVariable(0x0Au).Name);

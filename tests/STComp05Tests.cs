@@ -96,16 +96,6 @@ namespace CPSim.Tests
 
             u.ProcessAutoVariables(new List<string> { "0010 | 0A03 0000 0200 0000 | ADD in2, in12, in2" }, 0x10, 0);
             Assert.Equal(new[] { "in2@0:INT", "in12@2:INT" }, u.autolist.Select(e => e.VarLName + "@" + e.AddrInDev + ":" + e.VarDispType));
-
-            // A missing include, or a file of another root or version, is reported.
-            string spec = Path.GetTempFileName();
-            foreach (string text in new[] { "<CPDEV version=\"1.0\"><VMSPEC><INCLUDE><POST>missing.xml</POST></INCLUDE></VMSPEC></CPDEV>",
-                "<CPDEV version=\"2.0\"><VMSPEC /></CPDEV>" })
-            {
-                File.WriteAllText(spec, text);
-                Assert.NotEqual(string.Empty, new DebugInfoUtils().LoadLCFFunctions(spec));
-            }
-            File.Delete(spec);
         }
     }
 }

@@ -40,6 +40,23 @@ namespace CPSim.Tests
             Assert.Equal("12:30:45", v.SubMembers[1].DisplayValue);
         }
 
+        // Values are stored in invariant form and read back so under any culture.
+        [Fact]
+        public void ValueAsReadsTheStoredValueWhateverTheCulture()
+        {
+            System.Globalization.CultureInfo saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Variable r = new Variable("r", "REAL", 4) { Value = "2.5" };
+                Assert.Equal(2.5, r.ValueAs<double>());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = saved;
+            }
+        }
+
         [Fact]
         public void DisplayFormatMenuOffersTypeFormatsAndClickChangesFormat()
         {

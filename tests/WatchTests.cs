@@ -165,6 +165,14 @@ namespace CPSim.Tests
         }
 
         [Fact]
+        public void ListFindsAVariableByItsWholeName()
+        {
+            GridBindingList list = new GridBindingList { new Variable("x", "INT", 0), new Variable("P.x", "INT", 2) };
+            Assert.Equal(2u, list.FindByName("P.x", false).Address);
+            Assert.Null(list.FindByName("Q.x", false));
+        }
+
+        [Fact]
         public void ResourcesApplyAndColumnSortIsNatural()
         {
             GridWatch gw = Shown(new Variable("in12", "INT", 0), new Variable("P.in2", "INT", 2), new Variable("a", "INT", 4));
