@@ -32,7 +32,7 @@ namespace CPSim
 		private XmlDocument dcpXmlDocument;
 		private VMRegisters registers;
 		private DebugInfoUtils debugInfoUtils = new DebugInfoUtils();
-		private StepDebugMode debugMode = 0;
+		private StepDebugMode debugMode = StepDebugMode.None;
 		private uint targetDebugMode;
 		private uint currentCallLevel;
 		private Dictionary<uint, bool> breakpointList = new Dictionary<uint, bool>();

@@ -171,7 +171,7 @@ namespace CPSim
         {
             public int Compare(Variable x, Variable y)
             {
-                return string.Compare((x as Variable).ShortName, (y as Variable).ShortName, true);
+                return string.Compare(x.ShortName, y.ShortName, true);
             }
         }
 
@@ -182,7 +182,7 @@ namespace CPSim
         {
             public int Compare(Variable x, Variable y)
             {
-                return -string.Compare((x as Variable).ShortName, (y as Variable).ShortName, true);
+                return -string.Compare(x.ShortName, y.ShortName, true);
             }
         }
 

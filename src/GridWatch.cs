@@ -342,7 +342,7 @@ namespace CPSim
             Variable selectedVariable = listvars[dataGridView1.CurrentRow.Index];
             // The drop down comes from the variable, so the format choices belong to the selected
             // row.
-            displayFormatToolStripMenuItem.DropDown = (ToolStripDropDown)selectedVariable.DisplayFormatMenu();
+            displayFormatToolStripMenuItem.DropDown = selectedVariable.DisplayFormatMenu();
 
             createMemberListToolStripMenuItem.Visible = false;
             showMembersToolStripMenuItem.Visible = false;

@@ -554,7 +554,7 @@ namespace CPSim
                         }
                         else if ( ( c >= '0' ) && ( c <= '9' ) )
                         {
-                            fixedPoint *= ( int )decBase;
+                            fixedPoint *= decBase;
                             // Subtracting 48, the code of '0', turns the character into its digit
                             // value.
                             fixedPoint += Convert.ToInt64( c ) - 48;
@@ -724,7 +724,7 @@ namespace CPSim
             }
         }
 
-        ProcDCP.DisplayFormats displayFormat = 0;
+        ProcDCP.DisplayFormats displayFormat = ProcDCP.DisplayFormats.Default;
         public ProcDCP.DisplayFormats DisplayFormat
         {
             get { return displayFormat;}

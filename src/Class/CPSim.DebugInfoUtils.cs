@@ -501,7 +501,7 @@ namespace CPSim.Class
                 }
 
                 //Byteswap:
-                vpt = ((int)(vpt & 0xff00) >> 8) | ((int)(vpt & 0x00ff) << 8);
+                vpt = ((vpt & 0xff00) >> 8) | ((vpt & 0x00ff) << 8);
                 return (ushort)vpt;
 
             }

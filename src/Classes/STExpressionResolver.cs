@@ -51,7 +51,7 @@ namespace CPSim.Classes
             {
                 get
                 {
-                    return (uint)usAddress + iTotalOffset;
+                    return usAddress + iTotalOffset;
                 }
             }
         }
@@ -115,7 +115,7 @@ namespace CPSim.Classes
                 {
                     if (string.IsNullOrEmpty(array.BaseType))
                     {
-                        return ((Variable)array).TypeName;
+                        return array.TypeName;
                     }
                     else
                         return array.BaseType;

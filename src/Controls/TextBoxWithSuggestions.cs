@@ -357,7 +357,7 @@ namespace CPSim.Controls {
                         height += 2 * SystemInformation.Border3DSize.Height;
                         // Decide the popup height, considering the current
                         // position.
-                        _listBox.Height = (int)Math.Min(
+                        _listBox.Height = Math.Min(
                             height,
                             Parent.ClientSize.Height - _listBox.Top
                             );

@@ -129,7 +129,7 @@ namespace CPSim.Trends
 
             for (int i = 0; i < chCount; i++)
             {
-                dataY[i, wIndx] = (float)val[0, i];
+                dataY[i, wIndx] = val[0, i];
             }
         }
 

@@ -110,9 +110,9 @@ namespace CPSim.Trends
             wIndx = ((wIndx >= (bufSize - 1)) ? 0 : ++wIndx);
             for (int i = 0; i < chCount; i++)
             {
-                dataX[i, wIndx] = (float)val[i, 0];
-                dataY[i,wIndx] = (float)val[i,1];
-                dataH[i,wIndx] = (float)val[i,2];
+                dataX[i, wIndx] = val[i, 0];
+                dataY[i,wIndx] = val[i,1];
+                dataH[i,wIndx] = val[i,2];
             }
 
             if (autoCenter)
