@@ -170,7 +170,7 @@ namespace CPSim.Trends
             e.Graphics.FillRectangle(extFrameBrush, xz1, yz1, extFrameWidth, extFrameHeight);
             e.Graphics.DrawRectangle(extFramePen, xz1, yz1, extFrameWidth, extFrameHeight);
             e.Graphics.FillRectangle(intFrameBrush, xw1, yw1, xw2 - xw1, yw2 - yw1);
-            float m,o,p,s,t,v,w,x;
+            float x1,x2,y1,y2,px1,px2,py1,py2;
             float dataX_offset = 0.0f;
             float dataY_offset = 0.0f;
 
@@ -209,9 +209,9 @@ namespace CPSim.Trends
             rIndx = wIndx;
             for (int j = 0; j < (dataCount-1); j++)
             {
-                // rInd_1 is the slot written just before rIndx. It wraps from slot 0 back to
+                // rPrev is the slot written just before rIndx. It wraps from slot 0 back to
                 // bufSize-1.
-                int rInd_1 = rIndx > 0 ? rIndx - 1 : bufSize - 1;
+                int rPrev = rIndx > 0 ? rIndx - 1 : bufSize - 1;
                  {
                     float xDeltaLim =0.0f;
                     float yDeltaLim =0.0f;
@@ -227,153 +227,153 @@ namespace CPSim.Trends
                             // pointing along the heading in radians. It always takes its heading
                             // from channel 0. For heading 0 and the default length of 17.5, it
                             // runs from x-8.75 to x+8.75.
-                            m = dataX[k, rIndx] - halfLen * (float)Math.Cos(dataH[0, rIndx]) - dataX_offset;
-                            o = dataX[k, rIndx] + halfLen * (float)Math.Cos(dataH[0, rIndx]) - dataX_offset;
-                            p = dataY[k, rIndx] - halfLen * (float)Math.Sin(dataH[0, rIndx]) - dataY_offset;
-                            s = dataY[k, rIndx] + halfLen * (float)Math.Sin(dataH[0, rIndx]) - dataY_offset;
+                            x1 = dataX[k, rIndx] - halfLen * (float)Math.Cos(dataH[0, rIndx]) - dataX_offset;
+                            x2 = dataX[k, rIndx] + halfLen * (float)Math.Cos(dataH[0, rIndx]) - dataX_offset;
+                            y1 = dataY[k, rIndx] - halfLen * (float)Math.Sin(dataH[0, rIndx]) - dataY_offset;
+                            y2 = dataY[k, rIndx] + halfLen * (float)Math.Sin(dataH[0, rIndx]) - dataY_offset;
                             // A marker outside the limits is skipped; the trail segment below is
                             // still drawn.
-                            if (((m < currentXmin) && (o < currentXmin)) || ((m > currentXmax) && (o > currentXmax)))
+                            if (((x1 < currentXmin) && (x2 < currentXmin)) || ((x1 > currentXmax) && (x2 > currentXmax)))
                                 goto trail;
                             // Clipping is done as two passes, first to the X limits and then to
                             // the Y limits. Each pass slides an end point along the line by
-                            // interpolation. A segment that is vertical (o == m) or horizontal (s
-                            // == p) skips the interpolation for that axis.
-                            if (o != m)
+                            // interpolation. A segment that is vertical (x2 == x1) or horizontal (y2
+                            // == y1) skips the interpolation for that axis.
+                            if (x2 != x1)
                             {
-                                xDeltaLim = (s - p) / (o - m);
-                                if (m < currentXmin)
+                                xDeltaLim = (y2 - y1) / (x2 - x1);
+                                if (x1 < currentXmin)
                                 {
-                                    p = xDeltaLim * (currentXmin - m) + p;
-                                    m = currentXmin;
+                                    y1 = xDeltaLim * (currentXmin - x1) + y1;
+                                    x1 = currentXmin;
                                 }
-                                if (o < currentXmin)
+                                if (x2 < currentXmin)
                                 {
-                                    s = xDeltaLim * (currentXmin - o) + s;
-                                    o = currentXmin;
+                                    y2 = xDeltaLim * (currentXmin - x2) + y2;
+                                    x2 = currentXmin;
                                 }
-                                if (m > currentXmax)
+                                if (x1 > currentXmax)
                                 {
-                                    p = xDeltaLim * (currentXmax - m) + p;
-                                    m = currentXmax;
+                                    y1 = xDeltaLim * (currentXmax - x1) + y1;
+                                    x1 = currentXmax;
                                 }
-                                if (o > currentXmax)
+                                if (x2 > currentXmax)
                                 {
-                                    s = xDeltaLim * (currentXmax - o) + s;
-                                    o = currentXmax;
+                                    y2 = xDeltaLim * (currentXmax - x2) + y2;
+                                    x2 = currentXmax;
                                 }
                             }
-                            if (((p < currentYmin) && (s < currentYmin)) || ((p > currentYmax) && (s > currentYmax)))
+                            if (((y1 < currentYmin) && (y2 < currentYmin)) || ((y1 > currentYmax) && (y2 > currentYmax)))
                                 goto trail;
-                            if (s != p)
+                            if (y2 != y1)
                             {
                                 // yDeltaLim is the inverse slope dx/dy. It is used to move X when
                                 // an end point is pulled onto a Y limit.
-                                yDeltaLim = (o - m) / (s - p);
-                                if (p < currentYmin)
+                                yDeltaLim = (x2 - x1) / (y2 - y1);
+                                if (y1 < currentYmin)
                                 {
-                                    m = yDeltaLim * (currentYmin - p) + m;
-                                    p = currentYmin;
+                                    x1 = yDeltaLim * (currentYmin - y1) + x1;
+                                    y1 = currentYmin;
                                 }
-                                if (s < currentYmin)
+                                if (y2 < currentYmin)
                                 {
-                                    o = yDeltaLim * (currentYmin - s) + o;
-                                    s = currentYmin;
+                                    x2 = yDeltaLim * (currentYmin - y2) + x2;
+                                    y2 = currentYmin;
                                 }
-                                if (p > currentYmax)
+                                if (y1 > currentYmax)
                                 {
-                                    m = yDeltaLim * (currentYmax - p) + m;
-                                    p = currentYmax;
+                                    x1 = yDeltaLim * (currentYmax - y1) + x1;
+                                    y1 = currentYmax;
                                 }
-                                if (s > currentYmax)
+                                if (y2 > currentYmax)
                                 {
-                                    o = yDeltaLim * (currentYmax - s) + o;
-                                    s = currentYmax;
+                                    x2 = yDeltaLim * (currentYmax - y2) + x2;
+                                    y2 = currentYmax;
                                 }
                             }
                             // Data units are turned into pixels measured from the lower-left
                             // corner of the plot area. Y is flipped by subtracting from yw2,
                             // because screen Y grows downward.
-                            t = (m - currentXmin) * factorX;
-                            w = (p - currentYmin) * factorY;
-                            v = (o - currentXmin) * factorX;
-                            x = (s - currentYmin) * factorY;
+                            px1 = (x1 - currentXmin) * factorX;
+                            py1 = (y1 - currentYmin) * factorY;
+                            px2 = (x2 - currentXmin) * factorX;
+                            py2 = (y2 - currentYmin) * factorY;
                             // The marker's line style and thickness are looked up by the channel
                             // name "Length" on every draw, whatever k is.
-                            DrawTrendLine(e.Graphics, dataPenM[k],Channels.GetChannel("Length").LineStyle, Channels.GetChannel("Length").LineThickness, xw1 + t, yw2 - w, xw1 + v, yw2 - x);
+                            DrawTrendLine(e.Graphics, dataPenM[k],Channels.GetChannel("Length").LineStyle, Channels.GetChannel("Length").LineThickness, xw1 + px1, yw2 - py1, xw1 + px2, yw2 - py2);
                         }
                         //
                         // To plot the trail of the vehicle.
                         //
                     trail:
-                        m = dataX[k, rIndx] - dataX_offset;
-                        o = dataX[k, rInd_1] - dataX_offset;
-                        p = dataY[k, rIndx] - dataY_offset;
-                        s = dataY[k, rInd_1] - dataY_offset;
+                        x1 = dataX[k, rIndx] - dataX_offset;
+                        x2 = dataX[k, rPrev] - dataX_offset;
+                        y1 = dataY[k, rIndx] - dataY_offset;
+                        y2 = dataY[k, rPrev] - dataY_offset;
 
                         // This is the same X-then-Y clipping as for the marker, written as nested
                         // ifs, so a segment lying completely outside either range is not drawn.
-                        if (!((m < currentXmin) && (o < currentXmin)))
+                        if (!((x1 < currentXmin) && (x2 < currentXmin)))
                         {
-                            if (!((m > currentXmax) && (o > currentXmax)))
+                            if (!((x1 > currentXmax) && (x2 > currentXmax)))
                             {
-                                if (o != m)
+                                if (x2 != x1)
                                 {
-                                    xDeltaLim = (s - p) / (o - m);
-                                    if (m < currentXmin)
+                                    xDeltaLim = (y2 - y1) / (x2 - x1);
+                                    if (x1 < currentXmin)
                                     {
-                                        p = xDeltaLim * (currentXmin - m) + p;
-                                        m = currentXmin;
+                                        y1 = xDeltaLim * (currentXmin - x1) + y1;
+                                        x1 = currentXmin;
                                     }
-                                    if (o < currentXmin)
+                                    if (x2 < currentXmin)
                                     {
-                                        s = xDeltaLim * (currentXmin - o) + s;
-                                        o = currentXmin;
+                                        y2 = xDeltaLim * (currentXmin - x2) + y2;
+                                        x2 = currentXmin;
                                     }
-                                    if (m > currentXmax)
+                                    if (x1 > currentXmax)
                                     {
-                                        p = xDeltaLim * (currentXmax - m) + p;
-                                        m = currentXmax;
+                                        y1 = xDeltaLim * (currentXmax - x1) + y1;
+                                        x1 = currentXmax;
                                     }
-                                    if (o > currentXmax)
+                                    if (x2 > currentXmax)
                                     {
-                                        s = xDeltaLim * (currentXmax - o) + s;
-                                        o = currentXmax;
+                                        y2 = xDeltaLim * (currentXmax - x2) + y2;
+                                        x2 = currentXmax;
                                     }
                                 }
-                                if (!((p < currentYmin) && (s < currentYmin)))
+                                if (!((y1 < currentYmin) && (y2 < currentYmin)))
                                 {
-                                    if (!((p > currentYmax) && (s > currentYmax)))
+                                    if (!((y1 > currentYmax) && (y2 > currentYmax)))
                                     {
-                                        if (s != p)
+                                        if (y2 != y1)
                                         {
-                                            yDeltaLim = (o - m) / (s - p);
-                                            if (p < currentYmin)
+                                            yDeltaLim = (x2 - x1) / (y2 - y1);
+                                            if (y1 < currentYmin)
                                             {
-                                                m = yDeltaLim * (currentYmin - p) + m;
-                                                p = currentYmin;
+                                                x1 = yDeltaLim * (currentYmin - y1) + x1;
+                                                y1 = currentYmin;
                                             }
-                                            if (s < currentYmin)
+                                            if (y2 < currentYmin)
                                             {
-                                                o = yDeltaLim * (currentYmin - s) + o;
-                                                s = currentYmin;
+                                                x2 = yDeltaLim * (currentYmin - y2) + x2;
+                                                y2 = currentYmin;
                                             }
-                                            if (p > currentYmax)
+                                            if (y1 > currentYmax)
                                             {
-                                                m = yDeltaLim * (currentYmax - p) + m;
-                                                p = currentYmax;
+                                                x1 = yDeltaLim * (currentYmax - y1) + x1;
+                                                y1 = currentYmax;
                                             }
-                                            if (s > currentYmax)
+                                            if (y2 > currentYmax)
                                             {
-                                                o = yDeltaLim * (currentYmax - s) + o;
-                                                s = currentYmax;
+                                                x2 = yDeltaLim * (currentYmax - y2) + x2;
+                                                y2 = currentYmax;
                                             }
                                         }
-                                        t = (m - currentXmin) * factorX;
-                                        w = (p - currentYmin) * factorY;
-                                        v = (o - currentXmin) * factorX;
-                                        x = (s - currentYmin) * factorY;
-                                        DrawTrendLine(e.Graphics, dataPenT[k], Channels[k].LineStyle, Channels[k].LineThickness, xw1 + t, yw2 - w, xw1 + v, yw2 - x);
+                                        px1 = (x1 - currentXmin) * factorX;
+                                        py1 = (y1 - currentYmin) * factorY;
+                                        px2 = (x2 - currentXmin) * factorX;
+                                        py2 = (y2 - currentYmin) * factorY;
+                                        DrawTrendLine(e.Graphics, dataPenT[k], Channels[k].LineStyle, Channels[k].LineThickness, xw1 + px1, yw2 - py1, xw1 + px2, yw2 - py2);
                                     }
                                 }
                             }
@@ -381,7 +381,7 @@ namespace CPSim.Trends
                     }
                 }
                 // Step one sample back toward older data.
-                rIndx = rInd_1;
+                rIndx = rPrev;
             }
         }
 
