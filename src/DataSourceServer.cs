@@ -177,9 +177,9 @@ namespace CPSim
             return Target.Run(mode);
         }
 
-        public bool SaveState(XmlWriter refers)
+        public bool SaveState(XmlWriter writer)
         {
-            return Target.SaveState(refers);
+            return Target.SaveState(writer);
         }
 
         public int SelectTask(int task)

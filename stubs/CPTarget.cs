@@ -359,9 +359,9 @@ namespace CPSimulation
         /// <summary>
         /// Writes the data memory as &lt;DataMemory&gt; holding its bytes in Base64.
         /// </summary>
-        public bool SaveState(XmlWriter refers)
+        public bool SaveState(XmlWriter writer)
         {
-            refers.WriteElementString("DataMemory", Convert.ToBase64String(data));
+            writer.WriteElementString("DataMemory", Convert.ToBase64String(data));
             return true;
         }
 

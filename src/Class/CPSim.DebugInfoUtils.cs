@@ -32,12 +32,12 @@ namespace CPSim.Class
         /// string on success or an error text. Included files load through recursive calls, so an
         /// include cycle recurses without end.
         /// </summary>
-        public string LoadLCFFunctions(string X_FilesA)
+        public string LoadLCFFunctions(string lcfPath)
         {
-            string dEf1, dEf2;
+            string regError1, regError2;
             STFunction znalFunc1, znalFunc2;
             //wczytywanie: 
-            if (string.IsNullOrEmpty(X_FilesA))
+            if (string.IsNullOrEmpty(lcfPath))
             {
                 // An empty path clears all definitions loaded so far.
                 GlobalRoot = null;
@@ -47,19 +47,19 @@ namespace CPSim.Class
             XmlDocument TM = new XmlDocument();
             try
             {
-                TM.Load(X_FilesA);
+                TM.Load(lcfPath);
             }
             catch (System.IO.FileNotFoundException e)
             {
-                return String.Format("The LCF file: \"{0}\" not found. Check your configuration. System message: '{1}'", X_FilesA, e.Message);
+                return String.Format("The LCF file: \"{0}\" not found. Check your configuration. System message: '{1}'", lcfPath, e.Message);
             }
             catch (System.IO.DirectoryNotFoundException e)
             {
-                return String.Format("The LCF directory: \"{0}\" not found. Check your configuration. System message: '{1}'", X_FilesA, e.Message);
+                return String.Format("The LCF directory: \"{0}\" not found. Check your configuration. System message: '{1}'", lcfPath, e.Message);
             }
             catch (Exception e)
             {
-                return String.Format("Error when parsing LCF file: \"{0}\". System message: '{1}'", X_FilesA, e.Message);
+                return String.Format("Error when parsing LCF file: \"{0}\". System message: '{1}'", lcfPath, e.Message);
             }
 
             //obsługa includów <cpdevVMSpecDef> <VMSPEC> <INCLUDE> <PRE>
@@ -68,7 +68,7 @@ namespace CPSim.Class
 
                 // Include paths are resolved against the folder of the including file, not the
                 // working directory.
-                string strpath = System.IO.Path.GetDirectoryName(X_FilesA); //z jakiego katalogu importujemy?
+                string strpath = System.IO.Path.GetDirectoryName(lcfPath); //z jakiego katalogu importujemy?
                 // PRE includes are loaded before this file's own definitions, and POST includes
                 // after them; an error of an included file is returned as this file's.
                 string includeError = LoadLCFFunctions(System.IO.Path.Combine(strpath, ixel.InnerText));
@@ -126,24 +126,24 @@ namespace CPSim.Class
                             if (string.IsNullOrEmpty(argname))
                                 argname = "in*";
                             argname = argname.Replace("*", ax.ToString());
-                            STVariable arg_1 = new STVariable();
-                            arg_1.VarVisibility = CPD_Objs.VisibilityAttrs.Parameter;
+                            STVariable argVar = new STVariable();
+                            argVar.VarVisibility = CPD_Objs.VisibilityAttrs.Parameter;
 
                             //obsługa musi być dla po schematach.. przygotowanie.
-                            arg_1.VarTypeAsString = argel.GetAttribute("type");
+                            argVar.VarTypeAsString = argel.GetAttribute("type");
 
-                            arg_1.Nazwa = argname;
+                            argVar.Nazwa = argname;
 
 
                             // An argument whose "no" attribute is rejected stops reading further
                             // arguments; the function is still registered.
-                            if (!sbif.SetParameterRef(argel.GetAttribute("no"), arg_1)) NoErr = false;
+                            if (!sbif.SetParameterRef(argel.GetAttribute("no"), argVar)) NoErr = false;
                         }
                     }
                     sbif.ReorderParameters();
                     // Result and error outputs are ignored; duplicate names are left to the
                     // registry.
-                    GlobalRoot.RegisterFunctionInNamespace("$DEFAULT", sbif, ParserArguments.CompilerPhaseMode.STCNormalExecution, out dEf1, out znalFunc1);
+                    GlobalRoot.RegisterFunctionInNamespace("$DEFAULT", sbif, ParserArguments.CompilerPhaseMode.STCNormalExecution, out regError1, out znalFunc1);
                 }
                 foreach (XmlNode nod in TM.SelectNodes(string.Format("/{0}/VMSPEC/SYSTEM/sysproc", ConfigManager.ROM.gCPDevRootConst)))
                 {
@@ -166,33 +166,33 @@ namespace CPSim.Class
                             if (string.IsNullOrEmpty(argname))
                                 argname = "in*";
                             argname = argname.Replace("*", ax.ToString());
-                            STVariable arg_1 = new STVariable();
-                            arg_1.VarVisibility = CPD_Objs.VisibilityAttrs.Parameter;
+                            STVariable argVar = new STVariable();
+                            argVar.VarVisibility = CPD_Objs.VisibilityAttrs.Parameter;
 
                             string tip = argel.GetAttribute("type");
                             // Code-label operands are word-sized addresses, so their type becomes
                             // WORD.
                             if (tip == ":gclabel")
                             {
-                                arg_1.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelCode;
-                                arg_1.VarTypeAsString = "WORD";
+                                argVar.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelCode;
+                                argVar.VarTypeAsString = "WORD";
                             }
                             else if (tip == ":rclabel")
                             {
-                                arg_1.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelCodeOfsReverted;
-                                arg_1.VarTypeAsString = "WORD";
+                                argVar.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelCodeOfsReverted;
+                                argVar.VarTypeAsString = "WORD";
                             }
                             else if (tip == ":gdlabel")
                             {
-                                arg_1.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelData;
+                                argVar.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelData;
                             }
                             else if (tip == ":rdlabel")
                             {
-                                arg_1.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelDataOfsReverted;
+                                argVar.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelDataOfsReverted;
                             }
                             else if (tip == ":imm.*")
                             {
-                                arg_1.VarVisibility |= CPD_Objs.VisibilityAttrs.ImmediateAnyType;
+                                argVar.VarVisibility |= CPD_Objs.VisibilityAttrs.ImmediateAnyType;
                             }
                             else
                             {
@@ -201,30 +201,30 @@ namespace CPSim.Class
                                 // handled at display time.
                                 if (tip.StartsWith(":imm."))
                                 {
-                                    arg_1.VarVisibility |= CPD_Objs.VisibilityAttrs.ImmediateValue;
+                                    argVar.VarVisibility |= CPD_Objs.VisibilityAttrs.ImmediateValue;
                                     tip = tip.Remove(0, 5);
                                 }
                                 else if (tip.StartsWith(":gdlabel."))
                                 {
-                                    arg_1.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelData;
+                                    argVar.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelData;
                                     tip = tip.Remove(0, 9);
                                 }
                                 else if (tip.StartsWith(":rdlabel."))
                                 {
-                                    arg_1.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelDataOfsReverted;
+                                    argVar.VarVisibility |= CPD_Objs.VisibilityAttrs.LabelDataOfsReverted;
                                     tip = tip.Remove(0, 9);
                                 }
 
-                                arg_1.VarTypeAsString = tip;
+                                argVar.VarTypeAsString = tip;
                             }
 
 
                             //obsługa musi być dla po schematach.. przygotowanie.
 
-                            arg_1.Nazwa = argname;
+                            argVar.Nazwa = argname;
 
 
-                            if (!sbif.SetParameterRef(argel.GetAttribute("no"), arg_1)) NoErr = false;
+                            if (!sbif.SetParameterRef(argel.GetAttribute("no"), argVar)) NoErr = false;
                         }
                     }
                     // Unlike functions, a system procedure with a bad argument is not registered
@@ -232,13 +232,13 @@ namespace CPSim.Class
                     if (NoErr)
                     {
                         sbif.ReorderParameters();
-                        GlobalRoot.RegisterFunctionInNamespace("$VMSYS", sbif, ParserArguments.CompilerPhaseMode.STCNormalExecution, out dEf2, out znalFunc2);
+                        GlobalRoot.RegisterFunctionInNamespace("$VMSYS", sbif, ParserArguments.CompilerPhaseMode.STCNormalExecution, out regError2, out znalFunc2);
                     }
                 }
 
                 foreach (XmlElement ixel in TM.SelectNodes(string.Format("/{0}/VMSPEC/INCLUDE/POST", ConfigManager.ROM.gCPDevRootConst)))
                 {
-                    string strpath = System.IO.Path.GetDirectoryName(X_FilesA); //z jakiego katalogu importujemy?
+                    string strpath = System.IO.Path.GetDirectoryName(lcfPath); //z jakiego katalogu importujemy?
                     string includeError = LoadLCFFunctions(System.IO.Path.Combine(strpath, ixel.InnerText));
                     if (includeError != String.Empty)
                         return includeError;
@@ -247,7 +247,7 @@ namespace CPSim.Class
             else
             {
                 GlobalRoot = null;
-                return String.Format("The LCF file: \"{0}\" is not a VM specification of a known version.", X_FilesA);
+                return String.Format("The LCF file: \"{0}\" is not a VM specification of a known version.", lcfPath);
             }
             return string.Empty;
         }

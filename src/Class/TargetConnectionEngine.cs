@@ -97,8 +97,8 @@ namespace CPSim.Class
 
                 case ProcDCP.CPTypes.Int16:
                     // The word is reinterpreted as signed, so 0xFFFF shows as -1.
-                    Int16 us16 = (Int16)(_currentTarget.GetDataWord(v.Address));
-                    v.Value = us16.ToString();
+                    Int16 s16 = (Int16)(_currentTarget.GetDataWord(v.Address));
+                    v.Value = s16.ToString();
                     break;
 
                 case ProcDCP.CPTypes.Uint16:

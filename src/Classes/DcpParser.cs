@@ -65,8 +65,8 @@ namespace CPSim.Classes
                                 var arrayNode = globalType;
 
                                 // Find out if base type is struct or built-in
-                                var baseNode = arrayNode.Attributes["PTypeOfStatus"].Value;
-                                switch (baseNode)
+                                var baseStatus = arrayNode.Attributes["PTypeOfStatus"].Value;
+                                switch (baseStatus)
                                 {
                                     case "struct type":
                                         // Base type is struct

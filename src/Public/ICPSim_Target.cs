@@ -69,7 +69,7 @@ namespace CPDev.Public
         void ProvideVariableLookup(GetVariableAtAddress lookupFunc);
         void ResetState();
         bool RestoreState(XPathNavigator node);
-        bool SaveState(XmlWriter refers);
+        bool SaveState(XmlWriter writer);
         int Run(byte mode);
         int SelectTask(int task);
         void SetBreakpoint(uint addr);

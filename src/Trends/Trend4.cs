@@ -337,12 +337,12 @@ namespace CPSim.Trends
 
         public static TrendBase CreateTrend()
         {
-            Trend4 L = new Trend4(4, 10, 200);
-            L.setMinMax(new TrendLimits(0, 200, -50, 200), true);
-            L.setAxis(10, 5);
-            L.trendType = TrendType.Recorder;
+            Trend4 trend = new Trend4(4, 10, 200);
+            trend.setMinMax(new TrendLimits(0, 200, -50, 200), true);
+            trend.setAxis(10, 5);
+            trend.trendType = TrendType.Recorder;
 
-            return L;
+            return trend;
         }
 
         /// <summary>
