@@ -39,7 +39,7 @@ namespace CPSim
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
             this.displayFormatToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
-            this.zmieñNazwêListyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.zmieńNazwęListyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem3 = new System.Windows.Forms.ToolStripSeparator();
             this.dodajToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.removeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -117,7 +117,7 @@ namespace CPSim
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.displayFormatToolStripMenuItem,
             this.toolStripMenuItem2,
-            this.zmieñNazwêListyToolStripMenuItem,
+            this.zmieńNazwęListyToolStripMenuItem,
             this.toolStripMenuItem3,
             this.dodajToolStripMenuItem,
             this.removeToolStripMenuItem,
@@ -139,11 +139,11 @@ namespace CPSim
             this.toolStripMenuItem2.Name = "toolStripMenuItem2";
             resources.ApplyResources(this.toolStripMenuItem2, "toolStripMenuItem2");
             // 
-            // zmieñNazwêListyToolStripMenuItem
+            // zmieńNazwęListyToolStripMenuItem
             // 
-            this.zmieñNazwêListyToolStripMenuItem.Name = "zmieñNazwêListyToolStripMenuItem";
-            resources.ApplyResources(this.zmieñNazwêListyToolStripMenuItem, "zmieñNazwêListyToolStripMenuItem");
-            this.zmieñNazwêListyToolStripMenuItem.Click += new System.EventHandler(this.GridWatch_DoubleClick);
+            this.zmieńNazwęListyToolStripMenuItem.Name = "zmieńNazwęListyToolStripMenuItem";
+            resources.ApplyResources(this.zmieńNazwęListyToolStripMenuItem, "zmieńNazwęListyToolStripMenuItem");
+            this.zmieńNazwęListyToolStripMenuItem.Click += new System.EventHandler(this.GridWatch_DoubleClick);
             // 
             // toolStripMenuItem3
             // 
@@ -225,7 +225,7 @@ namespace CPSim
         private TextIOColumn textIOColumn1;
         private System.Windows.Forms.ToolStripMenuItem dodajToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem zmieñNazwêListyToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem zmieńNazwęListyToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem displayFormatToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem2;
         private System.Windows.Forms.DataGridViewTextBoxColumn colVariable;
